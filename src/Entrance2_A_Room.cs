@@ -128,7 +128,7 @@ public class Entrance2_A_Room : Room
                         }
                         // OR sets the resin bit and keeps any other bits, so the resin cannot be
                         // added twice.
-                        GameManager.Instance.GameState.BeakerContents = (GameManager.Instance.GameState.BeakerContents | 0x01);
+                        GameManager.Instance.GameState.BeakerContents = (byte)(GameManager.Instance.GameState.BeakerContents | 0x01);
                         RoomState = RoomStates.None;
                     }
                 }

@@ -1,4 +1,3 @@
-using Cybedor.Games.Parallings;
 using UnityEngine;
 using UnityEngine.Video;
 using static Globals;

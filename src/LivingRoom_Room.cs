@@ -1,4 +1,3 @@
-using Cybedor.Games.Parallings;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;

@@ -171,6 +171,10 @@ public class Room : MonoBehaviour
 		GameManager.Instance.UIManager.TextBoxManager.ForceHide(Value);
 	}
 
+	protected void ShowImage(Image Image)
+	{
+		ShowImage(Image, true);
+	}
 	protected void ShowImage(Image Image, bool Value)
 	{
 		Image.gameObject.SetActive(Value);
@@ -259,6 +263,10 @@ public class Room : MonoBehaviour
 	/// None loads at once; Door plays the door sound, blurs from the cursor and fades to black for
 	/// one second before loading.
 	/// </summary>
+	protected void LoadScene(Globals.Scenes Scene)
+	{
+		LoadScene(Scene, TransitionType.None);
+	}
 	protected void LoadScene(Globals.Scenes Scene, TransitionType Transition)
 	{
 		if (Transition == TransitionType.None)

@@ -100,7 +100,7 @@ public class SaveWindowManager : WindowManager
         GameData.SaveResult Result = GameManager.Instance.GameData.Save();
         // The casts rely on SaveSuccess being 0 and SaveError being 1 in SaveResults; any failure
         // result maps to SaveError.
-        SaveResult = (SaveResults)(Result == GameData.SaveResult.SaveSuccess ? 0 : 1);
+        SaveResult = (SaveResults)(Result == GameData.SaveResult.Success ? 0 : 1);
 
         Hide(); // Exit
     }
