@@ -11,14 +11,14 @@ public static class Achievements
 	private static Achievements_Base Instance = null;
 
 	/// <summary>
-	/// Gives false whenever Instance is null, so the wrappers below skip the call instead of
-	/// throwing.
+	/// Looks for the scene's achievements service when there is none; gives false while none is
+	/// found, so the wrappers below skip the call instead of throwing.
 	/// </summary>
 	public static bool Initialize()
 	{
 		if (Instance == null)
 		{
-			return false;
+			Instance = Object.FindObjectOfType<Achievements_Base>();
 		}
 		return Instance != null;
 	}

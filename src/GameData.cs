@@ -45,6 +45,8 @@ public abstract class GameData
 
   protected abstract SaveResult SaveGameData(bool Create);
 
+  protected abstract void DeleteGameData();
+
   public GameData()
   {
     crc32 = new Crc32();
@@ -100,5 +102,8 @@ public abstract class GameData
 
   public void Delete()
   {
+    UnityEngine.Debug.Log("Deleting game data...");
+    DeleteGameData();
+    InitializeGameData();
   }
 }

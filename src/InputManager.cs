@@ -435,10 +435,18 @@ public class InputManager : MonoBehaviour
 
   private void InitializeGameController()
   {
-    // The setting chooses XInput or the Windows joystick backend. It is read once, at Start.
+    // The setting chooses XInput or the platform's joystick backend. It is read once, at Start.
     if (GameManager.Instance.GameSettings.Data.EnableXInput)
     {
       Controller = new GameController_XInput();
+    }
+    else if (Application.platform == RuntimePlatform.LinuxPlayer)
+    {
+      Controller = new GameController_Linux();
+    }
+    else if (Application.platform == RuntimePlatform.OSXPlayer)
+    {
+      Controller = new GameController_MacOSX();
     }
     else
     {

@@ -165,8 +165,7 @@ public class NumericInputManager : WindowManager
         // every later loop bound.
         CodeLength = CorrectCode.Length;
 
-        // Without a DefaultCode every digit starts at 0, but NumberTexts are not rewritten and
-        // keep whatever they showed before.
+        // Without a DefaultCode every digit starts at 0.
         CurrentCode = new sbyte[CodeLength];
 
         // Enable the hour colon if the mode is Time
@@ -180,18 +179,17 @@ public class NumericInputManager : WindowManager
         }
 
 
-        // Default code is set
-        if (DefaultCode !=  null)
+        for (int i = 0; i < CodeLength; i++)
         {
-            // DefaultCode must hold at least CodeLength entries.
-            for (int i = 0; i < CodeLength; i++)
+            // Default code is set
+            if (DefaultCode != null)
             {
-                // Default values are copied without wrapping, so an out-of-range default stays
-                // until the digit is changed.
+                // DefaultCode must hold at least CodeLength entries. Default values are copied
+                // without wrapping, so an out-of-range default stays until the digit is changed.
                 CurrentCode[i] = DefaultCode[i];
-                NumberTexts[i].text = CurrentCode[i].ToString();
-
             }
+            // The digits shown are the ones checked
+            NumberTexts[i].text = CurrentCode[i].ToString();
         }
 
         // Select the first number

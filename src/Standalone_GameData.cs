@@ -23,6 +23,11 @@ public class Standalone_GameData : GameData
     SaveGameData(true);
   }
 
+  protected override void DeleteGameData()
+  {
+    File.Delete(SavePath);
+  }
+
   protected override LoadResult LoadGameData()
   {
     FileStream fileStream = null;

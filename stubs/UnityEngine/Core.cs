@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o != null;
 
-        public override bool Equals(object o) => o is Object Other ? this == Other : o == null && Destroyed;
+        public override bool Equals(object o) => ReferenceEquals(this, o) || o == null && Destroyed;
 
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 

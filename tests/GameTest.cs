@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game runs once for the whole test run, as it does in a session: the singletons live on, so
+/// each test starts from a fresh game state, with no key held and no pad plugged in.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+    protected static readonly Driver Player;
+
+    static GameTest()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+        Player = new Driver(TextWriter.Null);
+    }
+
+    protected GameTest()
+    {
+        GameManager.Instance.GameData.ResetGameState();
+        GameManager.Instance.TimingManager.IsEnabled = true;
+        EngineHost.Exceptions.Clear();
+        Player.Output.Clear();
+    }
+
+    protected static GameState State => GameManager.Instance.GameState;
+
+    protected static void Do(params string[] Commands)
+    {
+        foreach (string Command in Commands) Player.Execute(Command);
+    }
+
+    protected static string Shown(string TextName) => Driver.Text(TextName);
+
+    protected static string Description => Shown("DescriptionTextContent");
+
+    protected static string Interaction => Shown("InteractionTextContent");
+
+    public void Dispose()
+    {
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
