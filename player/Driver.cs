@@ -56,7 +56,7 @@ public class Driver
 
     public void Wait(float Seconds)
     {
-        for (float Time = 0; Time < Seconds && !HasQuit; Time += FrameTime) Frame();
+        for (float Time = 0; Time < Seconds; Time += FrameTime) Frame();
     }
 
     public void Execute(string Line)
@@ -87,7 +87,7 @@ public class Driver
     /// </summary>
     private void Click(string Name)
     {
-        PolygonCollider2D Target = Active<PolygonCollider2D>().FirstOrDefault(c => c.name == Name);
+        PolygonCollider2D Target = Find<PolygonCollider2D>(Name);
         if (Target == null)
         {
             Print("nothing to click named " + Name);
@@ -182,7 +182,7 @@ public class Driver
     /// </summary>
     private void PointAt(string Name)
     {
-        GameObject Target = Active<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == Name);
+        GameObject Target = Find<Transform>(Name)?.gameObject;
         if (Target == null)
         {
             Print("nothing to point at named " + Name);
@@ -198,7 +198,17 @@ public class Driver
 
     public static IEnumerable<T> Active<T>() => EngineHost.SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
 
-    public static T Find<T>(string Name) where T : Component => Active<T>().FirstOrDefault(c => c.name == Name);
+    /// <summary>
+    /// The active component on the object so named; "Parent/Name" names the parent too.
+    /// </summary>
+    public static T Find<T>(string Path) where T : Component => Active<T>().FirstOrDefault(c => IsNamed(c.transform, Path));
+
+    private static bool IsNamed(Transform Object, string Path)
+    {
+        int Slash = Path.LastIndexOf('/');
+        if (Slash < 0) return Object.name == Path;
+        return Object.name == Path.Substring(Slash + 1) && Object.parent != null && IsNamed(Object.parent, Path.Substring(0, Slash));
+    }
 
     /// <summary>
     /// The text now shown by the active Text named so, or null.

@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
     {
         GameManager.Instance.GameData.ResetGameState();
         GameManager.Instance.TimingManager.IsEnabled = true;
+        GameManager.Instance.LocalizationManager.LoadTexts(LocalizationManager.Languages.English);
         EngineHost.Exceptions.Clear();
         Player.Output.Clear();
     }
@@ -40,6 +41,16 @@ public abstract class GameTest : IDisposable
     protected static string Description => Shown("DescriptionTextContent");
 
     protected static string Interaction => Shown("InteractionTextContent");
+
+    protected static string Scene => EngineHost.SceneName;
+
+    protected static T Get<T>(object Target, string Field) => SceneBuilder.Get<T>(Target, Field);
+
+    protected static string Selected => UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name;
+
+    protected static void Wait(float Seconds) => Player.Wait(Seconds);
+
+    protected static bool Showed(string Line) => Player.Output.Contains(Line);
 
     public void Dispose()
     {

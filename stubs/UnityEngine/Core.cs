@@ -340,15 +340,20 @@ namespace UnityEngine
 
         internal static void RunFrame()
         {
-            MonoBehaviour[] Scripts = SceneObjects().SelectMany(g => g.Components).OfType<MonoBehaviour>().ToArray();
-            foreach (MonoBehaviour Script in Scripts)
+            // Scripts created by another's Start are started in the same frame too.
+            MonoBehaviour[] Scripts;
+            MonoBehaviour[] Starting;
+            do
             {
-                if (Script.isActiveAndEnabled && !Script.Started)
+                Scripts = SceneObjects().SelectMany(g => g.Components).OfType<MonoBehaviour>().ToArray();
+                Starting = Scripts.Where(s => s.isActiveAndEnabled && !s.Started).ToArray();
+                foreach (MonoBehaviour Script in Starting)
                 {
                     Script.Started = true;
                     Send(Script, "Start");
                 }
             }
+            while (Starting.Length > 0);
 
             foreach (Behaviour Script in SceneObjects().SelectMany(g => g.Components).OfType<Behaviour>().ToArray())
             {
