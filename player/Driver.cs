@@ -93,6 +93,8 @@ public class Driver
             Print("nothing to click named " + Name);
             return;
         }
+        EngineHost.MoveMouse(Target.transform.position + new Vector3(1, 1, 0));
+        Frame();
         EngineHost.MoveMouse(Target.transform.position);
         Frame();
         Frame();
