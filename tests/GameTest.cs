@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        // The scene an earlier test left gets its frame to start in (a menu loads the save then).
+        Player.Frame();
         GameManager.Instance.GameData.ResetGameState();
         GameManager.Instance.TimingManager.IsEnabled = true;
         GameManager.Instance.LocalizationManager.LoadTexts(LocalizationManager.Languages.English);
