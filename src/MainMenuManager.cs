@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class MainMenuManager : MonoBehaviour
 {
-	[SerializeField] private AudioClip Music;
+	[SerializeField] private AudioClip MenuMusic;
 
 	[SerializeField] private Button NewGameButton;
 	[SerializeField] private Button ContinueButton;
@@ -20,7 +20,7 @@ public class MainMenuManager : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		SoundManager.Instance.PlayMusic(Music);
+		SoundManager.Instance.PlayMusic(MenuMusic);
 
 		GameManager.Instance.GameData.Load();
 		ContinueButton.interactable = GameManager.Instance.GameState.IsThereGameState;

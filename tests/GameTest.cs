@@ -33,6 +33,8 @@ public abstract class GameTest : IDisposable
 
     protected static GameState State => GameManager.Instance.GameState;
 
+    protected static string SavePath => Get<string>(GameManager.Instance.GameData, "SavePath");
+
     protected static void Do(params string[] Commands)
     {
         foreach (string Command in Commands) Player.Execute(Command);

@@ -5,7 +5,6 @@ using Xunit;
 
 public class PauseSaveTests : GameTest
 {
-    private static readonly string SavePath = Path.Combine(DataPath, "WithoutEscape.sav");
 
     [Fact]
     public void PauseStopsTimersAndItsExitAsksToGoBackToTheMenu()

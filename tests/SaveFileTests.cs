@@ -5,7 +5,6 @@ using Xunit;
 
 public class SaveFileTests : GameTest
 {
-    private static readonly string SavePath = Path.Combine(DataPath, "WithoutEscape.sav");
 
     private static GameData SavedGame()
     {
