@@ -165,8 +165,12 @@ public class NumericInputManager : WindowManager
         // every later loop bound.
         CodeLength = CorrectCode.Length;
 
-        // Without a DefaultCode every digit starts at 0.
+        // Without a DefaultCode every digit starts at 0, and so does its text.
         CurrentCode = new sbyte[CodeLength];
+        for (int i = 0; i < CodeLength; i++)
+        {
+            NumberTexts[i].text = CurrentCode[i].ToString();
+        }
 
         // Enable the hour colon if the mode is Time
         HourColonGO.SetActive(InputMode == InputModes.Time);
@@ -179,17 +183,18 @@ public class NumericInputManager : WindowManager
         }
 
 
-        for (int i = 0; i < CodeLength; i++)
+        // Default code is set
+        if (DefaultCode !=  null)
         {
-            // Default code is set
-            if (DefaultCode != null)
+            // DefaultCode must hold at least CodeLength entries.
+            for (int i = 0; i < CodeLength; i++)
             {
-                // DefaultCode must hold at least CodeLength entries. Default values are copied
-                // without wrapping, so an out-of-range default stays until the digit is changed.
+                // Default values are copied without wrapping, so an out-of-range default stays
+                // until the digit is changed.
                 CurrentCode[i] = DefaultCode[i];
+                NumberTexts[i].text = CurrentCode[i].ToString();
+
             }
-            // The digits shown are the ones checked
-            NumberTexts[i].text = CurrentCode[i].ToString();
         }
 
         // Select the first number

@@ -259,14 +259,14 @@ public class Room : MonoBehaviour
 		);
 	}
 
-	/// <summary>
-	/// None loads at once; Door plays the door sound, blurs from the cursor and fades to black for
-	/// one second before loading.
-	/// </summary>
 	protected void LoadScene(Globals.Scenes Scene)
 	{
 		LoadScene(Scene, TransitionType.None);
 	}
+	/// <summary>
+	/// None loads at once; Door plays the door sound, blurs from the cursor and fades to black for
+	/// one second before loading.
+	/// </summary>
 	protected void LoadScene(Globals.Scenes Scene, TransitionType Transition)
 	{
 		if (Transition == TransitionType.None)
