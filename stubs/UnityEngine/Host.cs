@@ -44,9 +44,17 @@ namespace UnityEngine
 
         public static void KeyUp(KeyCode key) => Input.Held.Remove(key);
 
-        public static void MouseButtonDown(int button) => Input.MousePressed.Add(button);
+        public static void MouseButtonDown(int button)
+        {
+            Input.mousePresent = true;
+            Input.MousePressed.Add(button);
+        }
 
-        public static void MoveMouse(Vector2 position) => Input.mousePosition = position;
+        public static void MoveMouse(Vector2 position)
+        {
+            Input.mousePresent = true;
+            Input.mousePosition = position;
+        }
 
         public static void SetAxis(string name, float value) => Input.Axes[name] = value;
 

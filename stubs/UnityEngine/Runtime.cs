@@ -36,7 +36,8 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool mousePresent => true;
+        // A mouse is there once the player has used one.
+        public static bool mousePresent { get; internal set; }
 
         public static bool GetKey(KeyCode key) => Held.Contains(key);
 
