@@ -260,6 +260,26 @@ public class PartsTests : GameTest
     }
 
     [Fact]
+    public void PadStickHasADeadZoneUIAxesSnapAndAHeldButtonCountsOnce()
+    {
+        Player.Load("Bathroom");
+        Do("pad stick 0.15 0");
+        Assert.Equal(0f, InputManager.Instance.CursorAxis.x);
+        Do("pad stick 0.6 0");
+        Assert.Equal(0.5f, InputManager.Instance.CursorAxis.x, 3);
+        Assert.Equal(0f, InputManager.Instance.UIHorizontal);
+        Do("pad stick 0.85 0");
+        Assert.Equal(1f, InputManager.Instance.UIHorizontal);
+        Do("pad stick 0 0");
+
+        Do("pad hold A");
+        Assert.True(InputManager.Instance.Interact);
+        Player.Frame();
+        Assert.False(InputManager.Instance.Interact);
+        Do("pad release A");
+    }
+
+    [Fact]
     public void WindowOpensOnceHidesOnlyWhenOpenAndCallsBackWhenHidden()
     {
         Player.Load("Bedroom2");
