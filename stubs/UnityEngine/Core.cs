@@ -68,8 +68,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)Components[0];
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => ActiveSelf;
 
         public bool activeInHierarchy
@@ -211,10 +209,6 @@ namespace UnityEngine
         public Transform parent { get => ParentTransform; set => SetParent(value); }
 
         public Transform root => ParentTransform == null ? this : ParentTransform.root;
-
-        public int childCount => Children.Count;
-
-        public Transform GetChild(int index) => Children[index];
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 
