@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -28,7 +27,7 @@ public class PartsTests : GameTest
         Assert.Equal(TimeSpan.FromSeconds(90), Timer.Value);
         Assert.False(Timer.IsTampered);
 
-        typeof(SecureTimeSpan).GetField("_Value", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Timer, TimeSpan.FromSeconds(5));
+        SetField(Timer, "_Value", TimeSpan.FromSeconds(5));
         Timer.Value = TimeSpan.FromSeconds(10);
         Assert.True(Timer.IsTampered);
         Assert.True(Timer.IsTampered);
@@ -48,7 +47,7 @@ public class PartsTests : GameTest
         Game.ProcessTimers();
         Assert.Equal(0.5, Game.GameTimer.Value.TotalSeconds, 3);
 
-        typeof(SecureTimeSpan).GetField("_Value", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Game.GameTimer, TimeSpan.FromHours(9));
+        SetField(Game.GameTimer, "_Value", TimeSpan.FromHours(9));
         Game.GameTimer.Value = TimeSpan.Zero;
         Game.ProcessTimers();
         Assert.True(Game.IsGameTimerTampered);

@@ -112,8 +112,10 @@ public class PlayTests : GameTest
     [Fact]
     public void WithoutXInputThePadIsReadThroughThePlatformsNamedAxes()
     {
+        // InputManager reads the setting once, at its Start: run that again.
+        void StartInputManager() => typeof(InputManager).GetMethod("InitializeGameController", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InputManager.Instance, null);
         GameManager.Instance.GameSettings.Data.EnableXInput = false;
-        typeof(InputManager).GetMethod("InitializeGameController", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InputManager.Instance, null);
+        StartInputManager();
         Player.Load("Bathroom");
 
         Do("axis Gamepad DPad X Linux 1");
@@ -123,7 +125,7 @@ public class PlayTests : GameTest
         Do("axis Gamepad Right Trigger Linux 0");
 
         GameManager.Instance.GameSettings.Data.EnableXInput = true;
-        typeof(InputManager).GetMethod("InitializeGameController", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InputManager.Instance, null);
+        StartInputManager();
     }
 
     [Fact]

@@ -417,17 +417,23 @@ namespace UnityEngine
             GameObject Copy = CopyTree(Original, null, Map);
             foreach (Component C in Map.Values.OfType<Component>())
             {
-                for (Type T = C.GetType(); T != typeof(Component); T = T.BaseType)
+                foreach (FieldInfo Field in OwnFields(C.GetType()))
                 {
-                    foreach (FieldInfo Field in T.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (Field.GetValue(C) is Object Value && Map.TryGetValue(Value, out Object Mapped)) Field.SetValue(C, Mapped);
-                    }
+                    if (Field.GetValue(C) is Object Value && Map.TryGetValue(Value, out Object Mapped)) Field.SetValue(C, Mapped);
                 }
             }
 
             if (Copy.activeInHierarchy) ActivationChanged(Copy, true);
             return Copy;
+        }
+
+        // A component's fields below Component itself: what a copy takes over.
+        private static IEnumerable<FieldInfo> OwnFields(Type Type)
+        {
+            for (Type T = Type; T != typeof(Component); T = T.BaseType)
+            {
+                foreach (FieldInfo Field in T.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) yield return Field;
+            }
         }
 
         private static GameObject CopyTree(GameObject Original, Transform Parent, Dictionary<Object, Object> Map)
@@ -440,13 +446,7 @@ namespace UnityEngine
             foreach (Component C in Original.Components.Skip(1))
             {
                 var CopyComponent = (Component)Activator.CreateInstance(C.GetType(), true);
-                for (Type T = C.GetType(); T != typeof(Component); T = T.BaseType)
-                {
-                    foreach (FieldInfo Field in T.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        Field.SetValue(CopyComponent, Field.GetValue(C));
-                    }
-                }
+                foreach (FieldInfo Field in OwnFields(C.GetType())) Field.SetValue(CopyComponent, Field.GetValue(C));
                 CopyComponent.gameObject = Copy;
                 if (CopyComponent is MonoBehaviour Script) Script.Coroutines = new List<IEnumerator>();
                 Copy.Components.Add(CopyComponent);
