@@ -126,6 +126,25 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void KeysMoveThroughTheMenuPastAGreyedButtonAndThroughTheSettingsRows()
+    {
+        GameManager.Instance.GameData.Delete();
+        Player.Load("MainMenu");
+
+        Do("key DownArrow");
+        Assert.Equal("SettingsButton", Selected);
+        Do("key Return");
+        Wait(0.3f);
+        Assert.True(Showed("SettingsWindow open"));
+        Do("key DownArrow", "key RightArrow");
+        Assert.Equal("SettingsFullScreenFrame", Selected);
+        Assert.Equal("Yes", Shown("SettingsFullScreenFrame/SettingsText"));
+
+        Do("key LeftArrow", "key Escape");
+        Wait(0.3f);
+    }
+
+    [Fact]
     public void SettingsRowsChangeShowTheirValuesAndAreSavedOnClose()
     {
         Player.Load("MainMenu");

@@ -27,13 +27,13 @@ public class PauseSaveTests : GameTest
         Do("pad Start");
         Wait(0.3f);
         Assert.True(GameManager.Instance.CurrentRoom.IsPaused);
-        Do("button PauseManager.Exit");
+        Do("pad Down", "pad A");
         Wait(0.3f);
         Assert.True(Showed("BackToMenuWindowManager open"));
         Do("button BackToMenuWindowManager.CancelButtonClick");
         Wait(0.3f);
         Assert.True(Showed("BackToMenuWindowManager closed"));
-        Assert.Equal("DefaultSelection", Selected);
+        Assert.Equal("ExitButton", Selected);
 
         Do("button PauseManager.Exit");
         Wait(0.3f);
@@ -59,10 +59,14 @@ public class PauseSaveTests : GameTest
         OpenSaveWindow();
         Assert.True(Showed("SaveWindowManager open"));
 
-        Do("button SaveWindowManager.Save");
+        Do("key Return");
         Wait(0.3f);
 
         Assert.Equal("g_correcto", Interaction);
+        // The closed window's button, still selected, is not pressed again.
+        DateTime Written = File.GetLastWriteTimeUtc(SavePath);
+        Do("key Return");
+        Assert.Equal(Written, File.GetLastWriteTimeUtc(SavePath));
         var Saved = new Standalone_GameData();
         Assert.Equal(GameData.LoadResult.Success, Saved.Load());
         Assert.True(Saved.GameState.IsThereGameState);

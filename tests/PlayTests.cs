@@ -399,7 +399,7 @@ public class PlayTests : GameTest
         Wait(1.6f);
         Do("key Return");
         Assert.Equal(2, State.Bedroom1Scare);
-        Assert.Equal("BackMenuButton", Selected);
+        Assert.Equal("BackToMenuButton", Selected);
         Do("button DemoManager.BackToMenuButtonClick");
         Assert.Equal("MainMenu", Scene);
     }

@@ -2,6 +2,7 @@
 // components.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -51,8 +52,15 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 
-    // Keeps the selected object, tells the handlers of a selection change, and sends the selected
-    // object OnUpdateSelected every frame.
+    public abstract class BaseInputModule : UIBehaviour
+    {
+        public abstract void Process();
+
+        protected BaseEventData GetBaseEventData() => new BaseEventData();
+    }
+
+    // Keeps the selected object, tells the handlers of a selection change, sends the selected
+    // object OnUpdateSelected every frame, then runs the input module on its own object.
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; private set; }
@@ -74,9 +82,11 @@ namespace UnityEngine.EventSystems
 
         private void Update()
         {
-            if (currentSelectedGameObject == null || !currentSelectedGameObject.activeInHierarchy) return;
-            foreach (IUpdateSelectedHandler Handler in currentSelectedGameObject.GetComponents<IUpdateSelectedHandler>())
-                Handler.OnUpdateSelected(new BaseEventData());
+            if (currentSelectedGameObject != null && currentSelectedGameObject.activeInHierarchy)
+                foreach (IUpdateSelectedHandler Handler in currentSelectedGameObject.GetComponents<IUpdateSelectedHandler>())
+                    Handler.OnUpdateSelected(new BaseEventData());
+            BaseInputModule Module = GetComponent<BaseInputModule>();
+            if (Module != null && Module.IsActive()) Module.Process();
         }
     }
 }
@@ -147,9 +157,10 @@ namespace UnityEngine.UI
 
     public struct Navigation
     {
-        public enum Mode { None, Automatic }
+        public enum Mode { None, Automatic, Explicit }
 
         public Mode mode;
+        public Selectable selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
     }
 
     public class Selectable : UIBehaviour
@@ -158,18 +169,60 @@ namespace UnityEngine.UI
 
         public bool interactable = true;
         public Transition transition = Transition.ColorTint;
-        public Navigation navigation;
+        public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
 
-        public bool IsInteractable() => interactable;
+        // A canvas group above it that is not interactable makes it not interactable.
+        public bool IsInteractable()
+        {
+            for (Transform Above = transform; Above != null; Above = Above.parent)
+                if (Above.GetComponents<CanvasGroup>().Any(g => !g.interactable)) return false;
+            return interactable;
+        }
 
         public void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
+
+        public Selectable FindSelectableOnUp() => navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnUp : FindSelectable(new Vector3(0, 1, 0));
+
+        public Selectable FindSelectableOnDown() => navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnDown : FindSelectable(new Vector3(0, -1, 0));
+
+        public Selectable FindSelectableOnLeft() => navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnLeft : FindSelectable(new Vector3(-1, 0, 0));
+
+        public Selectable FindSelectableOnRight() => navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnRight : FindSelectable(new Vector3(1, 0, 0));
+
+        // Automatic navigation: of the active, interactable selectables that navigate and lie in that
+        // direction, the one nearest and closest to the direction's line.
+        private Selectable FindSelectable(Vector3 Direction)
+        {
+            if (navigation.mode == Navigation.Mode.None) return null;
+            Selectable Best = null;
+            float BestScore = 0;
+            foreach (Selectable Other in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Selectable>()))
+            {
+                if (Other == this || !Other.IsActive() || !Other.IsInteractable() || Other.navigation.mode == Navigation.Mode.None) continue;
+                Vector3 Offset = Other.transform.position - transform.position;
+                float Along = Offset.x * Direction.x + Offset.y * Direction.y;
+                float Score = Along / (Offset.magnitude * Offset.magnitude);
+                if (Along > 0 && Score > BestScore)
+                {
+                    Best = Other;
+                    BestScore = Score;
+                }
+            }
+            return Best;
+        }
     }
 
-    public class Button : Selectable
+    // Submit clicks it when it is active and interactable.
+    public class Button : Selectable, ISubmitHandler
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        public void OnSubmit(BaseEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) onClick.Invoke();
+        }
     }
 
     // Typed characters go into the text; Backspace takes the last one off; after SelectAll the next
