@@ -19,7 +19,7 @@ public class Driver
     public const string Commands =
         "click <object> | key <key> | hold <key> | release <key> | type <text> | mouse <x> <y> | " +
         "pad <button> | pad hold <button> | pad release <button> | pad stick <x> <y> | pad trigger <left|right> <value> | " +
-        "axis <name> <value> | button <Type.Method> | pointer <object> | select <object> | wait <seconds>";
+        "rightclick | axis <name> <value> | button <Type.Method> | pointer <object> | select <object> | wait <seconds>";
 
     private readonly TextWriter Screen;
     private readonly Dictionary<UnityEngine.Object, string> Shown = new Dictionary<UnityEngine.Object, string>(ReferenceEqualityComparer.Instance);
@@ -72,6 +72,7 @@ public class Driver
             case "release": EngineHost.KeyUp(Key(Rest)); Frame(); break;
             case "type": EngineHost.TypeText(Rest); Frame(); break;
             case "mouse": EngineHost.MoveMouse(Vector(Rest)); Frame(); break;
+            case "rightclick": EngineHost.MouseButtonDown(1); Frame(); break;
             case "pad": PadCommand(Rest.Split(' ')); break;
             case "axis": EngineHost.SetAxis(Rest.Substring(0, Rest.LastIndexOf(' ')), Number(Rest.Substring(Rest.LastIndexOf(' ') + 1))); Frame(); break;
             case "button": ChooseButton(Rest); break;
@@ -238,7 +239,12 @@ public class Driver
 
         foreach (Text Label in Active<Text>()) Show(Label, Label.name + ": " + Label.text);
         foreach (Image Bar in Active<Image>().Where(i => i.name.Contains("Bar"))) Show(Bar, Bar.transform.parent.name + ": " + Bar.fillAmount.ToString("0.0", CultureInfo.InvariantCulture));
-        foreach (WindowManager Window in Active<WindowManager>()) Show(Window, Window.GetType().Name + (Window.enabled ? " open" : " closed"));
+        // A window is open once shown and closed once hidden, whatever its enabled flag says.
+        foreach (WindowManager Window in Active<WindowManager>())
+        {
+            string State = SceneBuilder.Get<object>(Window, "WindowState").ToString();
+            if (State == "Open" || State == "Hidden") Show(Window, Window.GetType().Name + (State == "Open" ? " open" : " closed"));
+        }
         foreach (InventoryManager Inventory in Active<InventoryManager>())
         {
             bool IsShown = Inventory.GetComponent<CanvasGroup>().alpha > 0;

@@ -47,7 +47,7 @@ public class MenuTests : GameTest
         File.WriteAllText(SettingsPath, Written.Replace("\"Gamma\": 0.5", "\"Gamma\": 0.7"));
         Assert.Equal(0.7f, new GameSettings().Data.Gamma);
 
-        File.WriteAllText(SettingsPath, "null");
+        File.WriteAllText(SettingsPath, "");
         Assert.Equal(0.5f, new GameSettings().Data.Gamma);
         Assert.Contains("\"Gamma\": 0.5", File.ReadAllText(SettingsPath));
     }

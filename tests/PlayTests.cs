@@ -270,7 +270,9 @@ public class PlayTests : GameTest
         Assert.True(Showed("TextInputManager open"));
         Assert.Equal("despachoa_6", Shown("_TextInputManager/DescriptionText"));
 
-        Do("type PassWord", "key Return");
+        Do("type PassWord");
+        Assert.Equal("PassWord", Shown("TextInputField/Text"));
+        Do("key Return");
         Wait(0.3f);
 
         Assert.Equal(1, State.CapsulesSeen);

@@ -180,7 +180,8 @@ namespace UnityEngine
 
         public static string ToJson(object obj, bool prettyPrint) => JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? PrettyOptions : Options);
 
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
+        // Empty text gives nothing, as in the engine; text that is not JSON throws.
+        public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, Options);
     }
 }
 
