@@ -196,7 +196,7 @@ namespace UnityEngine.UI
             if (navigation.mode == Navigation.Mode.None) return null;
             Selectable Best = null;
             float BestScore = 0;
-            foreach (Selectable Other in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Selectable>()))
+            foreach (Selectable Other in Engine.SceneObjects().SelectMany(g => g.GetComponents<Selectable>()))
             {
                 if (Other == this || !Other.IsActive() || !Other.IsInteractable() || Other.navigation.mode == Navigation.Mode.None) continue;
                 Vector3 Offset = Other.transform.position - transform.position;
