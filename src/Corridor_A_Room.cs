@@ -407,6 +407,7 @@ public class Corridor_A_Room : Room
                 if (GameManager.Instance.GameState.TestTube == 4)
                 {
                     LoadScene(Globals.Scenes.LivingRoom2_A, TransitionType.None);
+                    return;
                 }
                 SetLocalizedInteractionText("pasilloa_7");
                 if (Interact())

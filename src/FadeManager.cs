@@ -54,15 +54,15 @@ public class FadeManager : MonoBehaviour
                 FadeImage.enabled = false; // Disable fade when finished
             }
 
-            if(Callback != null)
-            {
-                // The callback runs before disabling, so a callback that starts a new fade gets
-                // disabled here right after.
-                Callback(); // Send the callback
-            }
-
             // Disable this component
             enabled = false;
+
+            if(Callback != null)
+            {
+                // The callback runs after disabling, so a callback that starts a new fade keeps
+                // it running.
+                Callback(); // Send the callback
+            }
         }
 
         Timer += Time.deltaTime / Duration;

@@ -44,9 +44,15 @@ public class GameSettings
   private void LoadSaveFile()
   {
     Debug.Log("Settings.json has been found. Loading it...");
-    // If the JSON parses to nothing, the defaults are written back over the file. Text that cannot
-    // be parsed throws here instead.
-    Data = JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsDataPath));
+    // If the JSON parses to nothing or cannot be parsed, the defaults are written back over the file.
+    try
+    {
+      Data = JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsDataPath));
+    }
+    catch (System.ArgumentException)
+    {
+      Data = null;
+    }
     if (Data == null)
       CreateDefaultSaveFile();
   }

@@ -146,7 +146,7 @@ public class NavigationLegend : MonoBehaviour
             // Add an image component
             NavElements[i].ElementImage = NavElements[i].ElementImageGameObject.AddComponent<Image>();
             NavElements[i].ElementImage.sprite = GetSprite(i); // The image shown depends on the last input method used by the user
-            NavElements[i].ElementImage.raycastTarget = false; // No raycasts
+            NavElements[i].ElementImage.raycastTarget = LegendItems[i].Clickable; // Raycasts only when the group is a button
             NavElements[i].ElementImage.preserveAspect = true; // Image is not deformed
             // Add a layout element component
             NavElements[i].ElementImageLayout = NavElements[i].ElementImageGameObject.AddComponent<LayoutElement>();
@@ -165,7 +165,7 @@ public class NavigationLegend : MonoBehaviour
             NavElements[i].ElementText.fontSize = Style.TextSize;
             NavElements[i].ElementText.font = Style.TextFont;
             NavElements[i].ElementText.alignment = TextAnchor.MiddleLeft;
-            NavElements[i].ElementText.raycastTarget = false; // No raycasts
+            NavElements[i].ElementText.raycastTarget = LegendItems[i].Clickable; // Raycasts only when the group is a button
             NavElements[i].ElementText.supportRichText = false; //Allow the use of < > brackets without it being interpreted as bold, italic, color, etc
         }
 

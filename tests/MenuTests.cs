@@ -32,7 +32,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void SettingsFileIsWrittenWithDefaultsReadBackAndReplacedWhenEmpty()
+    public void SettingsFileIsWrittenWithDefaultsReadBackAndReplacedWhenEmptyOrBroken()
     {
         string SettingsPath = Path.Combine(DataPath, "Settings.json");
         File.Delete(SettingsPath);
@@ -46,6 +46,10 @@ public class MenuTests : GameTest
 
         File.WriteAllText(SettingsPath, Written.Replace("\"Gamma\": 0.5", "\"Gamma\": 0.7"));
         Assert.Equal(0.7f, new GameSettings().Data.Gamma);
+
+        File.WriteAllText(SettingsPath, Written.Substring(0, 20));
+        Assert.Equal(0.5f, new GameSettings().Data.Gamma);
+        Assert.Contains("\"Gamma\": 0.5", File.ReadAllText(SettingsPath));
 
         File.WriteAllText(SettingsPath, "");
         Assert.Equal(0.5f, new GameSettings().Data.Gamma);

@@ -138,6 +138,10 @@ public class PartsTests : GameTest
         Assert.True(Done);
         Assert.True(Screen.enabled);
         Assert.Equal(0.5f, Screen.color.a);
+
+        Fade.SetFade(1, Color.black, 0.2f, () => Fade.SetFade(0, Color.black, 0.2f));
+        Frames(0.6f);
+        Assert.Equal(0f, Screen.color.a);
     }
 
     private static AudioSource[] Sources => SoundManager.Instance.GetComponents<AudioSource>();

@@ -180,8 +180,13 @@ namespace UnityEngine
 
         public static string ToJson(object obj, bool prettyPrint) => JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? PrettyOptions : Options);
 
-        // Empty text gives nothing, as in the engine; text that is not JSON throws.
-        public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, Options);
+        // Empty text gives nothing, as in the engine; text that is not JSON throws an ArgumentException.
+        public static T FromJson<T>(string json)
+        {
+            if (string.IsNullOrEmpty(json)) return default;
+            try { return JsonSerializer.Deserialize<T>(json, Options); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
+        }
     }
 }
 
