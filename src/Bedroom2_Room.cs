@@ -277,6 +277,7 @@ public class Bedroom2_Room : Room
                 break;
 
             case RoomStates.Drawers:
+                GameManager.Instance.GameState.Bedroom2LightOn = 1;
                 // Drawer progress: key 0 is locked, key 1 gives the battery and sets key 2, and
                 // once Battery1 is nonzero only dorm2_9 is shown.
                 if (GameManager.Instance.GameState.Battery1 == 0)
@@ -327,9 +328,6 @@ public class Bedroom2_Room : Room
                     }
                     break;
                 }
-                // Reached only when Battery1 is 0 and Bedroom2DrawersKey is neither 0 nor 1; every
-                // other path breaks first.
-                GameManager.Instance.GameState.Bedroom2LightOn = 1;
                 break;
 
             case RoomStates.Switch:

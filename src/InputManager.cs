@@ -179,8 +179,8 @@ public class InputManager : MonoBehaviour
   {
     get
     {
-      float KeyboardAxis = (Input.GetKey(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D) ? 1 : 0) +
-        (Input.GetKey(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A) ? -1 : 0);
+      float KeyboardAxis = (Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D) ? 1 : 0) +
+        (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A) ? -1 : 0);
       float ControllerJoystickAxis = 0.0f;
 
       // The stick counts only past 0.8 and is snapped to ±1 there. Keyboard, stick and D-pad are
@@ -202,8 +202,8 @@ public class InputManager : MonoBehaviour
   {
     get
     {
-      float KeyboardAxis = (Input.GetKey(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) ? 1 : 0) +
-        (Input.GetKey(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S) ? -1 : 0);
+      float KeyboardAxis = (Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W) ? 1 : 0) +
+        (Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.S) ? -1 : 0);
       float ControllerJoystickAxis = 0.0f;
 
       if (Controller.GetAxis(GameController.Axes.LeftJoystickY) >= 0.8f)

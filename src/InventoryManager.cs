@@ -224,9 +224,8 @@ public class InventoryManager : MonoBehaviour
 
 		if (Value)
 		{
-			// Reset so that, when the force is lifted, the next show value differs and the strip
-			// is redrawn.
-			OldHideValue = 1.0f;
+			// Reset below any show value so that, when the force is lifted, the strip is redrawn.
+			OldHideValue = -1.0f;
 
 			Group.alpha = 0.0f;
 			// Forced hide moves the strip below its default height, the opposite side from the

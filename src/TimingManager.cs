@@ -56,6 +56,7 @@ public class TimingManager
 				if (Timers[i].IsActive == false)
 				{
 					Timers.RemoveAt(i);
+					i--;
 				}
 			}
 		}
