@@ -27,7 +27,7 @@ public class Crc32
 			{
 				if ((temp & 1) == 1)
 				{
-					temp = (uint)((temp >> 1) ^ poly);
+					temp = (temp >> 1) ^ poly;
 				}
 				else
 				{
@@ -57,7 +57,7 @@ public class Crc32
 			// The low byte of the register xored with the input byte selects the table entry for
 			// this step.
 			byte index = (byte)(((crc32) & 0xff) ^ bytes[i]);
-			crc32 = (uint)((crc32 >> 8) ^ table[index]);
+			crc32 = (crc32 >> 8) ^ table[index];
 		}
 		return ~crc32;
 	}

@@ -95,8 +95,8 @@ public class CursorBehaviour : MonoBehaviour
 		// margin of 20 allows x from 20 to 1260.
 		NewCursorPosition = new Vector2
 		(
-			Mathf.Clamp(NewCursorPosition.x, Config.ScreenMargins, 1280 - Config.ScreenMargins),
-			Mathf.Clamp(NewCursorPosition.y, Config.ScreenMargins, 720 - Config.ScreenMargins)
+			Mathf.Clamp(NewCursorPosition.x, Config.ScreenMargins, Globals.ReferenceResolutionX - Config.ScreenMargins),
+			Mathf.Clamp(NewCursorPosition.y, Config.ScreenMargins, Globals.ReferenceResolutionY - Config.ScreenMargins)
 		);
 
 		CursorRectTransform.anchoredPosition = NewCursorPosition;

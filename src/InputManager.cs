@@ -183,13 +183,13 @@ public class InputManager : MonoBehaviour
         (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A) ? -1 : 0);
       float ControllerJoystickAxis = 0.0f;
 
-      // The stick counts only past 0.8 and is snapped to ±1 there. Keyboard, stick and D-pad are
-      // summed, then clamped to [-1, 1].
-      if (Controller.GetAxis(GameController.Axes.LeftJoystickX) >= 0.8f)
+      // The stick counts only past BUTTON_DEAD_ZONE and is snapped to ±1 there. Keyboard, stick
+      // and D-pad are summed, then clamped to [-1, 1].
+      if (Controller.GetAxis(GameController.Axes.LeftJoystickX) >= GameController.BUTTON_DEAD_ZONE)
       {
         ControllerJoystickAxis = 1.0f;
       }
-      else if (Controller.GetAxis(GameController.Axes.LeftJoystickX) <= -0.8f)
+      else if (Controller.GetAxis(GameController.Axes.LeftJoystickX) <= -GameController.BUTTON_DEAD_ZONE)
       {
         ControllerJoystickAxis = -1.0f;
       }
@@ -206,11 +206,11 @@ public class InputManager : MonoBehaviour
         (Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.S) ? -1 : 0);
       float ControllerJoystickAxis = 0.0f;
 
-      if (Controller.GetAxis(GameController.Axes.LeftJoystickY) >= 0.8f)
+      if (Controller.GetAxis(GameController.Axes.LeftJoystickY) >= GameController.BUTTON_DEAD_ZONE)
       {
         ControllerJoystickAxis = 1.0f;
       }
-      else if (Controller.GetAxis(GameController.Axes.LeftJoystickY) <= -0.8f)
+      else if (Controller.GetAxis(GameController.Axes.LeftJoystickY) <= -GameController.BUTTON_DEAD_ZONE)
       {
         ControllerJoystickAxis = -1.0f;
       }

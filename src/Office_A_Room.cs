@@ -136,8 +136,6 @@ public class Office_A_Room : Room
     /// </summary>
     private string CleanPassword(string Password)
     {
-        string CleanedPassword = Password.ToLower();
-
-        return CleanedPassword;
+        return Password.ToLower();
     }
 }

@@ -98,9 +98,8 @@ public class SaveWindowManager : WindowManager
 
         // Save the game and record the result
         GameData.SaveResult Result = GameManager.Instance.GameData.Save();
-        // The casts rely on SaveSuccess being 0 and SaveError being 1 in SaveResults; any failure
-        // result maps to SaveError.
-        SaveResult = (SaveResults)(Result == GameData.SaveResult.Success ? 0 : 1);
+        // Any failure result maps to SaveError.
+        SaveResult = Result == GameData.SaveResult.Success ? SaveResults.SaveSuccess : SaveResults.SaveError;
 
         Hide(); // Exit
     }

@@ -148,7 +148,7 @@ public class Standalone_GameData : GameData
       fileStream = new FileStream(SavePath, Create ? FileMode.Create : FileMode.Open, FileAccess.ReadWrite);
       bw = new BinaryWriter(fileStream);
 
-      bw.Write((int)1); // Game Data version. Useful 'cuz versions might change 'n shit.
+      bw.Write(GAME_DATA_VERSION); // Game Data version. Useful 'cuz versions might change 'n shit.
 
       // Right now there is no need to save version because there is only one version. Anyway, let this here for future.
       fileStream.Seek(GAME_DATA_OFFSET, SeekOrigin.Begin);
