@@ -27,7 +27,7 @@ public class InventoryManager : MonoBehaviour
 	private float ShowValue;
 
 	private float DefaultYPosition;
-	private float OldHideValue;
+	private float OldShowValue;
 
 	private bool ForcedHidden;
 
@@ -195,7 +195,7 @@ public class InventoryManager : MonoBehaviour
 		DefaultYPosition = Rect.anchoredPosition.y;
 		// Differs from the starting ShowValue of 0, so the first ProcessShow applies the hidden
 		// look.
-		OldHideValue = 1.0f;
+		OldShowValue = 1.0f;
 
 		ProcessShow();
 	}
@@ -207,14 +207,14 @@ public class InventoryManager : MonoBehaviour
 			return;
 		}
 
-		if (ShowValue != OldHideValue)
+		if (ShowValue != OldShowValue)
 		{
 			Group.alpha = ShowValue;
 			// Fully shown sits at the default height; hidden is offset up by HideAnimationOffset,
 			// e.g. 0.5 shown with offset 50 moves it 25.
 			Rect.anchoredPosition = new Vector2(0, DefaultYPosition + (HideAnimationOffset * (1 - ShowValue)));
 
-			OldHideValue = ShowValue;
+			OldShowValue = ShowValue;
 		}
 	}
 
@@ -225,7 +225,7 @@ public class InventoryManager : MonoBehaviour
 		if (Value)
 		{
 			// Reset below any show value so that, when the force is lifted, the strip is redrawn.
-			OldHideValue = -1.0f;
+			OldShowValue = -1.0f;
 
 			Group.alpha = 0.0f;
 			// Forced hide moves the strip below its default height, the opposite side from the

@@ -66,7 +66,7 @@ public class LocalizationManager
       {
         //Reading the file header:
 
-        byte CharactersCount = TextReader.ReadByte();
+        byte LanguagesCount = TextReader.ReadByte();
         ushort TextsCount = TextReader.ReadUInt16();
 
         if (Texts == null)
@@ -86,18 +86,18 @@ public class LocalizationManager
         // 65536 bytes holds any length a ushort can give.
         byte[] Buffer = new byte[65536];
 
-        // Entries begin after the header. For example, with CharactersCount 2 this is 3 + 8 = 11.
-        uint CurrentCharacterPointerOffset = 3u + 4u * CharactersCount;
+        // Entries begin after the header. For example, with LanguagesCount 2 this is 3 + 8 = 11.
+        uint CurrentEntryOffset = 3u + 4u * LanguagesCount;
 
         for (uint i = 0; i < TextsCount; i++)
         {
-          TextStream.Seek(CurrentCharacterPointerOffset, SeekOrigin.Begin);
+          TextStream.Seek(CurrentEntryOffset, SeekOrigin.Begin);
           
           // The key length counts its trailing NUL, so it must be at least 1.
-          byte CharacterLength = TextReader.ReadByte();
-          TextStream.Read(Buffer, 0, CharacterLength);
+          byte IDLength = TextReader.ReadByte();
+          TextStream.Read(Buffer, 0, IDLength);
 
-          string Character = Encoding.UTF8.GetString(Buffer, 0, CharacterLength - 1); //the last character it's going to be a 'NULL', so we can ignore that one.
+          string ID = Encoding.UTF8.GetString(Buffer, 0, IDLength - 1); //the last character it's going to be a 'NULL', so we can ignore that one.
 
           // Each entry then has one 6-byte slot per language: a uint offset and a ushort length.
           TextStream.Seek((int)Language * 6, SeekOrigin.Current);
@@ -112,11 +112,11 @@ public class LocalizationManager
           string Text = Encoding.UTF8.GetString(Buffer, 0, TextLength - 1); //the last character it's going to be a 'NULL', so we can ignore that one.
 
           // Dictionary.Add throws if the file holds the same key twice.
-          Texts.Add(Character, Text);
+          Texts.Add(ID, Text);
 
-          // The next entry follows the key and all language slots. With CharactersCount 2 and a
+          // The next entry follows the key and all language slots. With LanguagesCount 2 and a
           // 5-byte key: 11 + 1 + 5 + 12 = 29.
-          CurrentCharacterPointerOffset += 1u + CharacterLength + 6u * CharactersCount;
+          CurrentEntryOffset += 1u + IDLength + 6u * LanguagesCount;
         }
       }
     }
